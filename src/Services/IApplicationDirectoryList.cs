@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Scada.WebEngine.DeploymentTool.Deployment.Services
+{
+    internal interface IApplicationDirectoryList
+    {
+        IEnumerable<string> GetList();
+    }
+}
