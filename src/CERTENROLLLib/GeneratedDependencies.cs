@@ -12,6 +12,27 @@ namespace CERTENROLLLib
 	{
 		[DispId(0x60020002), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		void InitializeFromRequest([In, MarshalAs(UnmanagedType.Interface)] IX509CertificateRequest pRequest);
+		[DispId(0x60020003), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+		[return: MarshalAs(UnmanagedType.BStr)]
+		string CreateRequest([In] EncodingType Encoding = EncodingType.XCN_CRYPT_STRING_BASE64);
+		[DispId(0x60020005), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+		void InstallResponse([In] InstallResponseRestrictionFlags Restrictions, [In, MarshalAs(UnmanagedType.BStr)] string strResponse, [In] EncodingType Encoding, [In, MarshalAs(UnmanagedType.BStr)] string strPassword);
+		[DispId(0x60020006), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+		[return: MarshalAs(UnmanagedType.BStr)]
+		string CreatePFX([In, MarshalAs(UnmanagedType.BStr)] string strPassword, [In] PFXExportOptions ExportOptions, [In] EncodingType Encoding = EncodingType.XCN_CRYPT_STRING_BASE64);
+		[DispId(0x60020011)]
+		string CertificateFriendlyName
+		{
+			[DispId(0x60020011)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+			get;
+			[DispId(0x60020011)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.BStr)]
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+			set;
+		}
 	}
 
 	[ComImport()]

@@ -8,13 +8,13 @@
  * type.
  */
 using CERTENROLLLib;
-using Scada.Common.Deployment.Interfaces;
 using Scada.Common.Deployment.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using X509KeyUsageFlags = CERTENROLLLib.X509KeyUsageFlags;
 
 namespace Scada.WebEngine.DeploymentTool.Deployment.Models
 {

@@ -82,7 +82,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
         /// Gets and sets the path of the data directory of the Scada Web Engine.
         /// </summary>
         [Required(ErrorMessageResourceName = "Validation_DirectoryPathRequired", ErrorMessageResourceType = typeof(Resources))]
-        [RegularExpression(@"", ErrorMessageResourceName = "Validation_DirectoryPathInvalid", ErrorMessageResourceType = typeof(Resources))]
+        [RegularExpression(@"^[^<>""|?*\x00-\x1f]+$", ErrorMessageResourceName = "Validation_DirectoryPathInvalid", ErrorMessageResourceType = typeof(Resources))]
         public string DataDirectoryPath
         {
             get { return _dataDirectoryPath; }
