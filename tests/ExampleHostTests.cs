@@ -35,6 +35,10 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Tests
                 Assert.NotEqual("secret", parameters["AutoLogin_Password"]);
                 Assert.True(File.Exists(Path.Combine(applicationFolder, "bin", "Scada.WebEngine.Data.dll")));
                 Assert.True(new IisEngine(installation.IisFolder).IsAppPoolExistingFromApplicationName("app1"));
+
+                File.WriteAllText(Path.Combine(installation.IisFolder, "blocked"), "a file where Web Deploy's folder goes");
+                Assert.Equal(1, installation.Deploy(output, "", "name", "blocked"));
+                Assert.EndsWith(Resources.PackageDeployService_DeployFailed + output.NewLine, output.ToString());
             }
         }
 
@@ -141,8 +145,11 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Tests
             {
                 string dataFolder = Path.Combine(installation.DataFolder, "new");
 
-                installation.Deploy(new StringWriter(), "y", "data-dir", dataFolder);
+                var output = new StringWriter();
 
+                installation.Deploy(output, "y", "data-dir", dataFolder);
+
+                Assert.Contains(string.Format(Resources.DeploySettingsViewModel_CreateDirectoryMessage, dataFolder), output.ToString());
                 Assert.True(Directory.Exists(dataFolder));
             }
         }

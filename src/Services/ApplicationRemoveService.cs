@@ -102,7 +102,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 var result = _deploymentEngine.RemoveDeployment(_selectedApplication.Package.Path, RemoveSettings.ApplicationName, false);
                 if (result.Errors > 0)
                 {
-                    progress.IsErrorOccurred = false;
+                    progress.IsErrorOccurred = true;
                     progress.ReportProgress(100, Resources.PackageDeployService_RemoveFailed);
                     return;
                 }
@@ -112,13 +112,13 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 _iisEngine.RemoveAppPoolFromApplicationName(RemoveSettings.ApplicationName);
 
                 progress.ReportProgress(100, Resources.PackageDeployService_RemoveCompleted);
-                progress.IsErrorOccurred = true;
+                progress.IsErrorOccurred = false;
             }
             catch (Exception exception)
             {
                 ProgressLogger.Error(exception.Message);
                 progress.ReportProgress(100, Resources.PackageDeployService_RemoveFailed);
-                progress.IsErrorOccurred = false;
+                progress.IsErrorOccurred = true;
             }
         }
 

@@ -289,20 +289,20 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 _iisEngine.CreateOrReuseAppPoolFromApplicationName(DeploySettings.ApplicationName, ApplicationPoolRuntimeVersion.VERSION_4, true);
                 if (deployResult.Errors > 0)
                 {
-                    progress.IsErrorOccurred = false;
+                    progress.IsErrorOccurred = true;
                     progress.ReportProgress(100, Resources.PackageDeployService_DeployFailed);
                 }
                 else
                 {
                     progress.ReportProgress(100, Resources.PackageDeployService_DeployCompleted);
-                    progress.IsErrorOccurred = true;
+                    progress.IsErrorOccurred = false;
                 }
             }
             catch (Exception e)
             {
                 ProgressLogger.Error(e.Message);
                 progress.ReportProgress(100, Resources.PackageDeployService_DeployFailed);
-                progress.IsErrorOccurred = false;
+                progress.IsErrorOccurred = true;
             }
         }
 

@@ -75,7 +75,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.ViewModels
                 return true;
             }
 
-            if (_presentationService.ShowCreateCancelQuestion(Resources.DeploySettingsViewModel_CreateDirectoryMessage))
+            if (_presentationService.ShowCreateCancelQuestion(string.Format(Resources.DeploySettingsViewModel_CreateDirectoryMessage, DeploySettings.DataDirectoryPath)))
             {
                 try
                 {

@@ -38,7 +38,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.ViewModels
 
         public bool LeavingViewByNextAction()
         {
-            return true;
+            return false;
         }
 
         public void ReachViewByNextAction(IAutoNextView autoNextView, WizardType wizardType)
