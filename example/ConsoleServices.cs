@@ -17,17 +17,22 @@ namespace Example
     {
         private readonly string _file;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FileEnvironmentService"/> class.
+        /// </summary>
         public FileEnvironmentService(string file)
         {
             _file = file;
         }
 
+        /// <inheritdoc />
         public T GetSetting<T>(string name)
         {
             string value;
             return Read().TryGetValue(name, out value) ? (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture) : default(T);
         }
 
+        /// <inheritdoc />
         public void SaveSetting(string name, object value)
         {
             Dictionary<string, string> settings = Read();
@@ -51,12 +56,16 @@ namespace Example
         private readonly TextReader _input;
         private readonly TextWriter _output;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ConsolePresentationService"/> class.
+        /// </summary>
         public ConsolePresentationService(TextReader input, TextWriter output)
         {
             _input = input;
             _output = output;
         }
 
+        /// <inheritdoc />
         public BrowseFolderDialogResult ShowBrowseFolderDialog(string path)
         {
             _output.Write("Data directory (starting at " + path + "): ");
@@ -64,11 +73,13 @@ namespace Example
             return new BrowseFolderDialogResult(!string.IsNullOrEmpty(answer), answer);
         }
 
+        /// <inheritdoc />
         public void ShowError(string message)
         {
             _output.WriteLine("Error: " + message);
         }
 
+        /// <inheritdoc />
         public bool ShowCreateCancelQuestion(string message)
         {
             _output.Write(message + " [y/N] ");
@@ -86,6 +97,7 @@ namespace Example
     [PartCreationPolicy(CreationPolicy.NonShared)]
     public class PlainView : IDeploySettingsView, ISecuritySettingsView, IRemoveSettingsView
     {
+        /// <inheritdoc />
         public object DataContext { get; set; }
     }
 
@@ -96,15 +108,21 @@ namespace Example
     {
         private readonly TextWriter _output;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ConsoleProgress"/> class.
+        /// </summary>
         public ConsoleProgress(TextWriter output)
         {
             _output = output;
         }
 
+        /// <inheritdoc />
         public bool IsErrorOccurred { get; set; }
 
+        /// <inheritdoc />
         public bool IsSuccessfull { get; set; }
 
+        /// <inheritdoc />
         public void ReportProgress(int percent, string message)
         {
             _output.WriteLine(percent.ToString().PadLeft(3) + "% " + message);
