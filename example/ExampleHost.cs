@@ -64,12 +64,12 @@ namespace Example
             }
 
             List<IPackage> packages = service.AvailablePackages.ToList();
+            _output.WriteLine("Packages: " + string.Join(", ", packages.Select(candidate => candidate.Name)));
             IPackage package = options.ContainsKey("package")
                 ? packages.FirstOrDefault(candidate => candidate.Name == options["package"])
                 : packages.OrderByDescending(candidate => new Version(candidate.Version)).FirstOrDefault();
             if (package == null)
             {
-                _output.WriteLine("Packages: " + string.Join(", ", packages.Select(candidate => candidate.Name)));
                 return 1;
             }
 
