@@ -22,6 +22,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Tests
                 var service = installation.Host(output).Container.GetExportedValue<IPackageDeployService>();
                 Assert.Empty(service.ValidatePackagePreconditions());
                 Assert.Contains(service.AvailablePackages, package => package.Path == installation.PackagePath && package.Name == "IIS " + Installation.Version);
+                File.Open(installation.PackagePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 
                 Assert.Equal(0, installation.Deploy(output));
 

@@ -16,13 +16,15 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
             {
                 return false;
             }
-            ZipArchiveEntry webEngineDll = ZipFile.OpenRead(packageFilePath)
-                .GetEntry(WEB_ENGINE_DLL);
+            ZipArchive package = ZipFile.OpenRead(packageFilePath);
+            ZipArchiveEntry webEngineDll = package.GetEntry(WEB_ENGINE_DLL);
             if (webEngineDll == null)
             {
+                package.Dispose();
                 return false;
             }
             byte[] deploymentAgentBytes = new byte[webEngineDll.Length];
+            using (package)
             using (Stream deploymentAgentStream = webEngineDll.Open())
             {
                 int offset = 0;
