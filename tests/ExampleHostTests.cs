@@ -40,6 +40,9 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Tests
                 File.WriteAllText(Path.Combine(installation.IisFolder, "blocked"), "a file where Web Deploy's folder goes");
                 Assert.Equal(1, installation.Deploy(output, "", "name", "blocked"));
                 Assert.EndsWith(Resources.PackageDeployService_DeployFailed + output.NewLine, output.ToString());
+
+                Assert.Equal(1, installation.Deploy(output, "", "name", "app2", "certificate", "self-signed"));
+                Assert.EndsWith(Resources.PackageDeployService_DeployFailed + output.NewLine, output.ToString());
             }
         }
 
@@ -60,6 +63,32 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Tests
 
                 Assert.False(Directory.Exists(Path.Combine(installation.IisFolder, "app1")));
                 Assert.False(new IisEngine(installation.IisFolder).IsAppPoolExistingFromApplicationName("app1"));
+            }
+        }
+
+        [Theory]
+        [InlineData("app1")]
+        [InlineData("app1AppPool.apppool")]
+        public void RemoveFailsWhenTheApplicationOrItsPoolIsGone(string goneAfterListing)
+        {
+            using (var installation = new Installation())
+            {
+                var output = new StringWriter();
+                Assert.Equal(0, installation.Deploy(output));
+                ExampleHost host = installation.Host(output);
+                Assert.Single(host.Container.GetExportedValue<IApplicationRemoveService>().RemovableApplications);
+                string gone = Path.Combine(installation.IisFolder, goneAfterListing);
+                if (Directory.Exists(gone))
+                {
+                    Directory.Delete(gone, true);
+                }
+                else
+                {
+                    File.Delete(gone);
+                }
+
+                Assert.Equal(1, host.Remove(new Dictionary<string, string> { { "name", "app1" } }));
+                Assert.EndsWith(Resources.PackageDeployService_RemoveFailed + output.NewLine, output.ToString());
             }
         }
 
