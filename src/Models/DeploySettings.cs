@@ -71,7 +71,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
         /// The saved value is validated with the specified regulation expression. In addition it is required.
         /// </remarks>
         [Required(ErrorMessageResourceName = "Validation_ConnectorHostNameRequired", ErrorMessageResourceType = typeof(Resources))]
-        [RegularExpression(@"^((((?:[a-zA-Z0-9-]{1,63}\.)*[a-zA-Z0-9-]{1,63})){3,253}|((?:[0-9]{1,3}\.){3}[0-9]{1,3}))$", ErrorMessageResourceName = "Validation_ConnectorHostNameInvalid", ErrorMessageResourceType = typeof(Resources))]
+        [RegularExpression(@"^((?=.{1,253}$)((?:[a-zA-Z0-9-]{1,63}\.)*[a-zA-Z0-9-]{1,63})|((?:[0-9]{1,3}\.){3}[0-9]{1,3}))$", ErrorMessageResourceName = "Validation_ConnectorHostNameInvalid", ErrorMessageResourceType = typeof(Resources))]
         public string ConnectorHostName
         {
             get { return _connectorHostName; }
