@@ -105,7 +105,8 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
 		{
 			try
 			{
-				X509Certificate2 cert = new X509Certificate2(filePath);
+				X509Certificate2 cert = new X509Certificate2(filePath, (string)null,
+					X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
 				// The imported certificate gets the same friendly name as the ones built by
 				// CreateSelfSignedCertificate.
 				cert.FriendlyName = FRIENDLY_NAME;
@@ -281,11 +282,11 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
 			byte[] rawcert = Convert.FromBase64String(enrollment.CreatePFX("",
 				PFXExportOptions.PFXExportChainWithRoot, EncodingType.XCN_CRYPT_STRING_BASE64));
 
-			// PersistKeySet keeps the private key after this object is released, so the copy that
-			// CreateCertificate adds to the store still has its key. Exportable allows the key to
-			// be exported again.
-			return new X509Certificate2(rawcert, "", X509KeyStorageFlags.PersistKeySet |
-				X509KeyStorageFlags.Exportable);
+			// MachineKeySet and PersistKeySet keep the private key in the machine's key set after
+			// this object is released, so the copy that CreateCertificate adds to the LocalMachine
+			// store still has its key. Exportable allows the key to be exported again.
+			return new X509Certificate2(rawcert, "", X509KeyStorageFlags.MachineKeySet |
+				X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
 		}
 	}
 }

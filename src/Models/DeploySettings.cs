@@ -33,6 +33,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
                 if (zenonRegistryKey != null)
                 {
                     var zenonDataPath = zenonRegistryKey.GetValue("UserData") as string;
+                    zenonRegistryKey.Dispose();
                     if (!string.IsNullOrEmpty(zenonDataPath))
                     {
                         DataDirectoryPath = Path.Combine(zenonDataPath, "Web");

@@ -24,6 +24,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                         directoryList.Add(Path.Combine(DataDir, "WebEngine"));
                     }
                 }
+                RK.Dispose();
             }
 
             return directoryList;
