@@ -127,7 +127,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
         {
             var pm = new PackageManager(new PackageFileInfo(), new ApplicationDirectoryList()); 
 
-            foreach (var app in _iisEngine.GetApplications(pm.AvailablePackages(), "\\bin\\Scada.WebEngine.Data.dll").Where(application => application.IsWebEngine))
+            foreach (var app in _iisEngine.GetApplications(pm.AvailablePackages(), ServiceConstants.WEB_ENGINE_DLL).Where(application => application.IsWebEngine))
             {
                 _removableApplications.Add(app);
             }

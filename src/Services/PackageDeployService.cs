@@ -214,7 +214,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
 
                 progress.ReportProgress(10, Resources.PackageDeployService_ValidatingApplicationName);
                 bool applicationNameValidationSucceededed =
-                    _iisEngine.GetApplications(_availablePackages, @"\bin\Scada.WebEngine.Data.dll")
+                    _iisEngine.GetApplications(_availablePackages, ServiceConstants.WEB_ENGINE_DLL)
                         .All(x => string.Compare(x.Name, "/" + DeploySettings.ApplicationName, StringComparison.OrdinalIgnoreCase) != 0);
 
                 if (!applicationNameValidationSucceededed)
