@@ -170,18 +170,18 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
 				X500NameFlags.XCN_CERT_NAME_STR_NONE);
 
 			// make a CSP from the CSP name
-            string text = "X509Enrollment.CX509PrivateKey";
+            string progId = "X509Enrollment.CX509PrivateKey";
             // The private-key class is looked up by ProgID first, so a missing COM registration is
             // reported with a readable CertificateEngineException.
-            Type objType = Type.GetTypeFromProgID(text);
+            Type objType = Type.GetTypeFromProgID(progId);
             if (objType == null)
             {
-                throw new CertificateEngineException(text + " is not available on your system: 0x80040154 (REGDB_E_CLASSNOTREG)");
+                throw new CertificateEngineException(progId + " is not available on your system: 0x80040154 (REGDB_E_CLASSNOTREG)");
             }
             IX509PrivateKey privateKey = Activator.CreateInstance(objType) as IX509PrivateKey;
             if (privateKey == null)
             {
-                throw new CertificateEngineException("Your certification library does not know an implementation of " + text);
+                throw new CertificateEngineException("Your certification library does not know an implementation of " + progId);
             }
 
             privateKey.ProviderName = "Microsoft RSA SChannel Cryptographic Provider";

@@ -12,19 +12,19 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
             var directoryList = new List<string>();
 
             // Handle new directory structure
-            RegistryKey RK = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DRABEVAN\DataDir");
-            if (RK != null)
+            RegistryKey dataDirKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DRABEVAN\DataDir");
+            if (dataDirKey != null)
             {
-                var ValueList = RK.GetValueNames().Where(x => x.StartsWith("ProgramData_")).ToList();
+                var ValueList = dataDirKey.GetValueNames().Where(x => x.StartsWith("ProgramData_")).ToList();
                 foreach (var ValueName in ValueList)
                 {
-                    string DataDir = RK.GetValue(ValueName) as string;
+                    string DataDir = dataDirKey.GetValue(ValueName) as string;
                     if (!string.IsNullOrEmpty(DataDir))
                     {
                         directoryList.Add(Path.Combine(DataDir, "WebEngine"));
                     }
                 }
-                RK.Dispose();
+                dataDirKey.Dispose();
             }
 
             return directoryList;

@@ -213,16 +213,16 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 progress.ReportProgress(0, Resources.PackageDeployService_ValidationStarted);
 
                 progress.ReportProgress(10, Resources.PackageDeployService_ValidatingApplicationName);
-                bool applicationNameValidationSucceededed =
+                bool applicationNameValidationSucceeded =
                     _iisEngine.GetApplications(_availablePackages, ServiceConstants.WEB_ENGINE_DLL)
                         .All(x => string.Compare(x.Name, "/" + DeploySettings.ApplicationName, StringComparison.OrdinalIgnoreCase) != 0);
 
-                if (!applicationNameValidationSucceededed)
+                if (!applicationNameValidationSucceeded)
                 {
                     ValidationLogger.Error(Resources.PackageDeployService_AppNameUsed, DeploySettings.ApplicationName);
                     errorOccured = true;
                 }
-                operationSucceeded = operationSucceeded && applicationNameValidationSucceededed;
+                operationSucceeded = operationSucceeded && applicationNameValidationSucceeded;
 
                 progress.ReportProgress(20, Resources.PackageDeployService_ValidatingAppPool);
                 bool existingAppPool = _iisEngine.IsAppPoolExistingFromApplicationName(DeploySettings.ApplicationName);

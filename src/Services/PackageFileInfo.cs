@@ -23,14 +23,14 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 package.Dispose();
                 return false;
             }
-            byte[] deploymentAgentBytes = new byte[webEngineDll.Length];
+            byte[] webEngineDllBytes = new byte[webEngineDll.Length];
             using (package)
-            using (Stream deploymentAgentStream = webEngineDll.Open())
+            using (Stream webEngineDllStream = webEngineDll.Open())
             {
                 int offset = 0;
                 int read;
-                while (offset < deploymentAgentBytes.Length &&
-                       (read = deploymentAgentStream.Read(deploymentAgentBytes, offset, deploymentAgentBytes.Length - offset)) > 0)
+                while (offset < webEngineDllBytes.Length &&
+                       (read = webEngineDllStream.Read(webEngineDllBytes, offset, webEngineDllBytes.Length - offset)) > 0)
                 {
                     offset += read;
                 }
@@ -43,7 +43,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
                 RemoteVersionReader versionReader = (RemoteVersionReader)tempAppDomain.CreateInstanceAndUnwrap(
                     typeof(RemoteVersionReader).Assembly.FullName,
                     typeof(RemoteVersionReader).FullName);
-                version = versionReader.GetVersion(deploymentAgentBytes);
+                version = versionReader.GetVersion(webEngineDllBytes);
             }
             finally
             {
@@ -56,9 +56,9 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Services
         {
             // ReSharper disable once MemberCanBeMadeStatic.Local
             // ReSharper disable once UnusedMember.Local
-            public string GetVersion(byte[] array)
+            public string GetVersion(byte[] rawAssembly)
             {
-                return Assembly.ReflectionOnlyLoad(array).GetName().Version.ToString();
+                return Assembly.ReflectionOnlyLoad(rawAssembly).GetName().Version.ToString();
             }
         }
     }
