@@ -21,7 +21,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
 
         public DeploySettings(IEnvironmentService environmentService)
         {
-            Scada.Common.ArgumentValidation.Validate("environmentService", (object) environmentService);
+            Scada.Common.ArgumentValidation.Validate("environmentService", environmentService);
             _environmentService = environmentService;
             ApplicationName = environmentService.GetSetting<string>("ApplicationName");
             ConnectorHostName = environmentService.GetSetting<string>("ConnectorHostName");
@@ -96,7 +96,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment.Models
         /// <param name="e">The <see cref="PropertyChangedEventArgs"/> instance containing the event data.</param>
         protected override void OnPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Scada.Common.ArgumentValidation.Validate("e", (object) e);
+            Scada.Common.ArgumentValidation.Validate("e", e);
             base.OnPropertyChanged(e);
             if (e.PropertyName == "ApplicationName")
             {
