@@ -29,7 +29,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment
                 return;
             }
 
-            // Устранить зацикливание при подключении ссылки на обработчик значения изменения пароля в пользовательском интерфейсе
+            // Detach the handler while the password is set, so that the change in the user interface does not loop back.
             box.PasswordChanged -= HandlePasswordChanged;
 
             string newPassword = (string)e.NewValue;
@@ -45,7 +45,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment
 
         private static void OnBindPasswordChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
-            // Автоматически подключить обработчик событий для свойства пароля (в случае необходимости)
+            // Attach the event handler for the password property automatically (when needed).
             if (!(dependencyObject is PasswordBox passwordBox))
             {
                 return;
@@ -70,7 +70,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment
         {
             var box = sender as PasswordBox;
 
-            // Установить значение свойства Boundpassword, чтобы уведомить о том, что свойство пароля устарело.
+            // Set the BoundPassword property, to report that the password property is out of date.
             SetUpdatingPassword(box, true);
             SetBoundPassword(box, box.Password);
             SetUpdatingPassword(box, false);
@@ -78,7 +78,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment
 
 
         /// <summary>
-        /// Задать значение свойства BindPassword для указанного объекта DependencyObject.
+        /// Sets the value of the BindPassword property for the given DependencyObject.
         /// </summary>
         public static void SetBindPassword(DependencyObject dependencyObject, bool value)
         {
@@ -87,7 +87,7 @@ namespace Scada.WebEngine.DeploymentTool.Deployment
         }
 
         /// <summary>
-        /// Возвращает значение свойства BindPassword для указанного объекта DependencyObject.
+        /// Returns the value of the BindPassword property for the given DependencyObject.
         /// </summary>
         public static bool GetBindPassword(DependencyObject dependencyObject)
         {
